@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class CenterOfMass : MonoBehaviour
+{ Rigidbody RB;
+
+  void Start()
+  { //Obtenemos la referencia al componente RigidBody y aplicamos
+    // el centro de masas
+    Rigidbody RB = GetComponent<Rigidbody>();
+	//Le hacemos desplazar el centro de gravedad hacia abajo
+	//para hacer más estable el movimiento
+    RB.centerOfMass += transform.up * -0.5f;
+  }
+
+	/// <summary>
+	/// Editor-only marker: a 0.1-unit green cube at the Rigidbody's center of mass offset.
+	/// </summary>
+	void OnDrawGizmos()
+	{
+		Gizmos.color = Color.green;
+
+		RB = GetComponent<Rigidbody>();
+		Gizmos.DrawCube(transform.position + RB.centerOfMass, Vector3.one * .1f);
+	}
+}
