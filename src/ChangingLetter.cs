@@ -47,7 +47,7 @@ public class ChangingLetter : MonoBehaviour
 
             if ((t % 15) == 0)
             {
-                n = UnityEngine.Random.Range(0, 26);
+                n = UnityEngine.Random.Range(0, 27);
                 GetComponent<AudioSource>().clip = abcAudio[n];
                 GetComponent<AudioSource>().Play();
                 GetComponent<AudioSource>().loop = false;
@@ -70,12 +70,12 @@ public class ChangingLetter : MonoBehaviour
                 {
                     if (wrong[j] != null)
                     {
-                        m = UnityEngine.Random.Range(0, 26);
+                        m = UnityEngine.Random.Range(0, 27);
 
                         // Draws again so a wrong lollipop never shows the target letter.
                         while (m == n)
                         {
-                            m = UnityEngine.Random.Range(0, 26);
+                            m = UnityEngine.Random.Range(0, 27);
                         }
                         wrong[j].GetComponent<Renderer>().material.mainTexture = texturas[m];
                     }
