@@ -36,7 +36,6 @@ namespace UnityEngine
         public static void Step()
         {
             frame++;
-            Awaken();
             foreach (MonoBehaviour b in behaviours.ToArray())
                 if (Ready(b) && !b.started)
                 {
@@ -69,15 +68,24 @@ namespace UnityEngine
             Awaken();
         }
 
-        // Awake runs once, when the object is first active.
-        static void Awaken()
+        // Awake runs once, when the object is first active: for a scene, once it is built; else when
+        // it, or a parent, is set active.
+        internal static void Awaken(GameObject root = null)
         {
             foreach (MonoBehaviour b in behaviours.ToArray())
-                if (!b.awoken && b && b.gameObject.activeInHierarchy)
+                if (!b.awoken && b && b.gameObject.activeInHierarchy && (root == null || Under(b.transform, root.transform)))
                 {
                     b.awoken = true;
                     Send(b, "Awake");
                 }
+        }
+
+        static bool Under(Transform t, Transform root)
+        {
+            for (; t != null; t = t.parent)
+                if (t == root)
+                    return true;
+            return false;
         }
 
         static bool Ready(MonoBehaviour b) => b.awoken && b && b.enabled && b.gameObject.activeInHierarchy;

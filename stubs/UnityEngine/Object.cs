@@ -51,7 +51,10 @@ namespace UnityEngine
 
         public void SetActive(bool value)
         {
+            bool waking = value && !activeSelf;
             activeSelf = value;
+            if (waking)
+                Engine.Awaken(this);
         }
 
         public T AddComponent<T>() where T : Component, new()
