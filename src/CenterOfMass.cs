@@ -9,7 +9,7 @@ public class CenterOfMass : MonoBehaviour
     Rigidbody RB = GetComponent<Rigidbody>();
 	//Le hacemos desplazar el centro de gravedad hacia abajo
 	//para hacer más estable el movimiento
-    RB.centerOfMass += transform.up * -0.5f;
+    RB.centerOfMass += Vector3.up * -0.5f;
   }
 
 	/// <summary>
@@ -20,6 +20,6 @@ public class CenterOfMass : MonoBehaviour
 		Gizmos.color = Color.green;
 
 		RB = GetComponent<Rigidbody>();
-		Gizmos.DrawCube(transform.position + RB.centerOfMass, Vector3.one * .1f);
+		Gizmos.DrawCube(transform.position + transform.rotation * RB.centerOfMass, Vector3.one * .1f);
 	}
 }

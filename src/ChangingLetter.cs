@@ -19,7 +19,7 @@ public class ChangingLetter : MonoBehaviour
     Text letra_buena;
     int n;
     public static int m;
-    float t;
+    float t, elegido = -1;
     GameObject[] piruleta, right, wrong;
     public RawImage transcripcionLetra;
     public GameObject InitButtons;
@@ -41,12 +41,13 @@ public class ChangingLetter : MonoBehaviour
     {
         if (CountDown.EndCount == true && CountDown.endGame == false)
         {
-            // Time.time is cut to whole seconds, so the pick runs in any frame whose second is a
+            // Time.time is cut to whole seconds, so the pick runs once in each second that is a
             // multiple of 15, e.g. 30 or 45.
             t = (int)Time.time;
 
-            if ((t % 15) == 0)
+            if ((t % 15) == 0 && t != elegido)
             {
+                elegido = t;
                 n = UnityEngine.Random.Range(0, 27);
                 GetComponent<AudioSource>().clip = abcAudio[n];
                 GetComponent<AudioSource>().Play();

@@ -14,8 +14,8 @@ public class AxleInfo
 }
 
 /// <summary>
-/// Drives the WheelColliders from input only while the race runs; visual wheels are synced in the
-/// same loop.
+/// Drives the WheelColliders from input only while the race runs, and lets go of them when it ends;
+/// visual wheels are synced in the same loop.
 /// </summary>
 public class SimpleCarController : MonoBehaviour
 {
@@ -43,11 +43,11 @@ public class SimpleCarController : MonoBehaviour
 
     public void FixedUpdate()
     {
-        if (CountDown.EndCount == true && CountDown.endGame == false)
+        if (CountDown.EndCount == true || CountDown.endGame == true)
         {
             // Axes run from -1 to 1, e.g. Vertical 0.5 with maxMotorTorque 400 gives 200.
-            float motor = maxMotorTorque * Input.GetAxis("Vertical");
-            float steering = maxSteeringAngle * Input.GetAxis("Horizontal");
+            float motor = CountDown.endGame ? 0 : maxMotorTorque * Input.GetAxis("Vertical");
+            float steering = CountDown.endGame ? 0 : maxSteeringAngle * Input.GetAxis("Horizontal");
 
             foreach (AxleInfo axleInfo in axleInfos)
             {

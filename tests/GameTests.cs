@@ -100,8 +100,10 @@ public class GameTests
         car.eulerAngles = new Vector3(0, 0, 90);
         Do("wait 0.02");
         Vector3 center = car.GetComponent<Rigidbody>().centerOfMass;
-        Assert.Equal((0.5f, 0f, 0f), (Round(center.x), Round(center.y), Round(center.z)));
-        Assert.Contains((Color.green, car.position + center, Vector3.one * 0.1f), Gizmos.cubes);
+        var (color, position, size) = Assert.Single(Gizmos.cubes);
+        position -= car.position;
+        Assert.Equal((0f, -0.5f, 0f), (Round(center.x), Round(center.y), Round(center.z)));
+        Assert.Equal((Color.green, 0.5f, 0f, 0f, Vector3.one * 0.1f), (color, Round(position.x), Round(position.y), Round(position.z), size));
     }
 
     [Fact]
@@ -122,13 +124,18 @@ public class GameTests
     public void EachFifteenSecondsALetterIsSpokenShownCaptionedAndPaintedAndSpaceShowsItsTranscription()
     {
         Play();
-        Do("wait 7.96");
+        Do("wait 7");
         string letter = Text("Letter");
         AudioSource voice = Get<AudioSource>("Letter");
         RawImage transcription = Get<RawImage>("Transcription");
         Assert.Equal(("letter " + letter, true, "[ SONIDO: " + letter + " ]", "transcription " + letter, false), (voice.clip.name, voice.isPlaying, Text("Caption"), transcription.texture.name, Shown("IntroButtons")));
         Assert.All(GameObject.FindGameObjectsWithTag("right"), o => Assert.Equal("lollipop " + letter, o.GetComponent<Renderer>().material.mainTexture.name));
         Assert.Equal(0f, transcription.alpha);
+        for (int frame = 1; frame < Engine.rate; frame++)
+        {
+            Do("wait 0.02");
+            Assert.Equal(letter, Text("Letter"));
+        }
         Do("key space", "wait 1.98");
         Assert.Equal(1f, transcription.alpha);
         Do("wait 0.02");
@@ -143,12 +150,12 @@ public class GameTests
         Play();
         Do("hit piruleta_b");
         var seen = new HashSet<string>();
-        for (int frame = 0; frame < 150 * Engine.rate; frame++)
+        // The clock jumps to the last frame before each next multiple of 15 s, so every step is a pick.
+        for (int pick = 1; pick <= 500; pick++)
         {
+            Engine.frame = pick * 15 * Engine.rate - 1;
             Do("wait 0.02");
             string target = "lollipop " + Text("Letter");
-            if (Text("Letter") == "")
-                continue;
             seen.Add(target);
             Assert.All(GameObject.FindGameObjectsWithTag("right"), o => Assert.Equal(target, o.GetComponent<Renderer>().material.mainTexture.name));
             Assert.All(GameObject.FindGameObjectsWithTag("wrong"), o => Assert.NotEqual(target, o.GetComponent<Renderer>().material.mainTexture.name));
@@ -257,9 +264,9 @@ public class GameTests
     [Fact]
     public void NothingDrivesScoresTicksOrChangesLetterBeforeGoOrAfterTheEnd()
     {
-        Do("wait 10", "click Play Game", "axis Vertical 1", "hit piruleta_b", "wait 7.9");
-        Assert.Equal((0f, "500 Points", 30, "0:00", "", true), (Get<WheelCollider>("BL").motorTorque, Text("Points"), Count("piruleta_b"), Text("Timer"), Text("Letter"), Shown("IntroButtons")));
+        Do("wait 10", "click Play Game", "axis Vertical 1", "axis Horizontal 1", "hit piruleta_b", "wait 7.9");
+        Assert.Equal((0f, 0f, "500 Points", 30, "0:00", "", true), (Get<WheelCollider>("BL").motorTorque, Get<WheelCollider>("FL").steerAngle, Text("Points"), Count("piruleta_b"), Text("Timer"), Text("Letter"), Shown("IntroButtons")));
         Do("wait 0.2", "hit quitavidas", "hit quitavidas", "hit quitavidas", "axis Vertical -1", "hit piruleta_b", "wait 12");
-        Assert.Equal((400f, "500 Points", 30, "0:00", ""), (Get<WheelCollider>("BL").motorTorque, Text("Points"), Count("piruleta_b"), Text("Timer"), Text("Letter")));
+        Assert.Equal((0f, 0f, "500 Points", 30, "0:00", ""), (Get<WheelCollider>("BL").motorTorque, Get<WheelCollider>("FL").steerAngle, Text("Points"), Count("piruleta_b"), Text("Timer"), Text("Letter")));
     }
 }
