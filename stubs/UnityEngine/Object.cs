@@ -139,7 +139,6 @@ namespace UnityEngine
             set { rotation = Quaternion.Euler(value.x, value.y, value.z); }
         }
 
-        public Vector3 up => rotation * Vector3.up;
         public int childCount => children.Count;
 
         public Transform GetChild(int index)
