@@ -48,7 +48,7 @@ public class ChangingLetter : MonoBehaviour
             if ((t % 15) == 0 && t != elegido)
             {
                 elegido = t;
-                n = UnityEngine.Random.Range(0, 27);
+                n = UnityEngine.Random.Range(0, abecedario.Length);
                 GetComponent<AudioSource>().clip = abcAudio[n];
                 GetComponent<AudioSource>().Play();
                 GetComponent<AudioSource>().loop = false;
@@ -71,12 +71,12 @@ public class ChangingLetter : MonoBehaviour
                 {
                     if (wrong[j] != null)
                     {
-                        m = UnityEngine.Random.Range(0, 27);
+                        m = UnityEngine.Random.Range(0, abecedario.Length);
 
                         // Draws again so a wrong lollipop never shows the target letter.
                         while (m == n)
                         {
-                            m = UnityEngine.Random.Range(0, 27);
+                            m = UnityEngine.Random.Range(0, abecedario.Length);
                         }
                         wrong[j].GetComponent<Renderer>().material.mainTexture = texturas[m];
                     }
