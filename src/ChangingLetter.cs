@@ -92,10 +92,10 @@ public class ChangingLetter : MonoBehaviour
 
     public void tiempo_transcripcionLetra()
     {
-        StartCoroutine(EmpezarCuentaAtras());
+        StartCoroutine(MuestraTranscripcion());
     }
 
-    public IEnumerator EmpezarCuentaAtras()
+    public IEnumerator MuestraTranscripcion()
     {
         transcripcionLetra.CrossFadeAlpha(1, 0.1f, false);
         yield return new WaitForSeconds(2f);
@@ -104,10 +104,10 @@ public class ChangingLetter : MonoBehaviour
 
     public void AccesibilidadSonido()
     {
-        StartCoroutine(Init());
+        StartCoroutine(MuestraSonido());
     }
 
-    public IEnumerator Init()
+    public IEnumerator MuestraSonido()
     {
 
         accesibilidad.text = "[ SONIDO: " + abecedario[n]+ " ]";

@@ -143,10 +143,10 @@ public class Lollipops : MonoBehaviour
 
     public void mostrarSumaPuntos()
     {
-        StartCoroutine(EmpezarCuentaAtras1());
+        StartCoroutine(SumaPuntos());
     }
 
-    public IEnumerator EmpezarCuentaAtras1()
+    public IEnumerator SumaPuntos()
     {
         masPuntos.CrossFadeAlpha(1, 0.1f, false);
         Accesib.text = accesibilidad[8];
@@ -157,10 +157,10 @@ public class Lollipops : MonoBehaviour
 
     public void mostrarRestaPuntos()
     {
-        StartCoroutine(EmpezarCuentaAtras2());
+        StartCoroutine(RestaPuntos());
     }
 
-    public IEnumerator EmpezarCuentaAtras2()
+    public IEnumerator RestaPuntos()
     {
         menosPuntos.CrossFadeAlpha(1, 0.1f, false);
         Accesib.text = accesibilidad[7];
