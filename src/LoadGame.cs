@@ -23,11 +23,11 @@ public class LoadGame : MonoBehaviour
     }
 
     /// <summary>
-    /// x must be a scene name included in the build settings.
+    /// sceneName must be a scene included in the build settings.
     /// </summary>
-    public void Play(string x)
+    public void Play(string sceneName)
     {
-        SceneManager.LoadScene(x);
+        SceneManager.LoadScene(sceneName);
         player.clip = sound;
         player.Play();
     }

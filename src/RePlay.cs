@@ -11,11 +11,11 @@ public class RePlay : MonoBehaviour
     }
 
     /// <summary>
-    /// Reloads the scene named x and plays this object's button sound.
+    /// Reloads the named scene and plays this object's button sound.
     /// </summary>
-    public void Play(string x)
+    public void Play(string sceneName)
     {
-        SceneManager.LoadScene(x);
+        SceneManager.LoadScene(sceneName);
         player.Play();
     }
 }
