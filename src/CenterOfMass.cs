@@ -6,7 +6,7 @@ public class CenterOfMass : MonoBehaviour
   void Start()
   { //Obtenemos la referencia al componente RigidBody y aplicamos
     // el centro de masas
-    Rigidbody RB = GetComponent<Rigidbody>();
+    RB = GetComponent<Rigidbody>();
 	//Le hacemos desplazar el centro de gravedad hacia abajo
 	//para hacer más estable el movimiento
     RB.centerOfMass += Vector3.up * -0.5f;
